@@ -1,0 +1,71 @@
+namespace ZaltaVex.Licensing.Nlm.v4
+{
+	public static class SRC
+	{
+		public const string M_NlmLimitDescription = "M_NlmLimitDescription";
+		public const string E_CertificateMaxMachines = "E_CertificateMaxMachines";
+		public const string E_CouldNotGetClientLicense = "E_CouldNotGetClientLicense";
+		public const string M_NlmRegistrationLimitDescription = "M_NlmRegistrationLimitDescription";
+		public const string M_SelectServerOrAddress = "M_SelectServerOrAddress";
+		public const string UI_NlmRegisterTitle = "UI_NlmRegisterTitle";
+		public const string UI_NlmRegisterNote = "UI_NlmRegisterNote";
+		public const string W_NetworkLicenseMonitorNotFound = "W_NetworkLicenseMonitorNotFound";
+		public const string E_NetworkLicenseMonitorNotFound = "E_NetworkLicenseMonitorNotFound";
+		public const string M_NlmClientLimitDescription = "M_NlmClientLimitDescription";
+		public const string M_TriedServerAt = "M_TriedServerAt";
+		public const string M_ClientClosedConnection = "M_ClientClosedConnection";
+		public const string M_ClientReleasedLicense = "M_ClientReleasedLicense";
+		public const string M_NoLicenseServices = "M_NoLicenseServices";
+		public const string M_NoLicenseServicesTitle = "M_NoLicenseServicesTitle";
+		public const string W_ServiceBootedClient = "W_ServiceBootedClient";
+		public const string E_NlmLimitReached = "E_NlmLimitReached";
+		public const string E_AllreadyConnected = "E_AllreadyConnected";
+		public const string E_CouldNotConnect = "E_CouldNotConnect";
+		public const string E_CouldNotReconnect = "E_CouldNotReconnect";
+		public const string E_NotConnected = "E_NotConnected";
+		public const string E_ServiceException = "E_ServiceException";
+		public const string E_MessageIsCorrupt = "E_MessageIsCorrupt";
+		public const string E_CannotVerifyMessage = "E_CannotVerifyMessage";
+		public const string E_LostConnection = "E_LostConnection";
+		public const string E_NoLicenseAuthorization = "E_NoLicenseAuthorization";
+		public const string E_ServerRejectedLicense = "E_ServerRejectedLicense";
+		public const string E_CouldNotCheckout = "E_CouldNotCheckout";
+		public const string E_NotCheckedOut = "E_NotCheckedOut";
+		public const string E_CouldNotCheckin = "E_CouldNotCheckin";
+		public const string E_CheckinMustBeFuture = "E_CheckinMustBeFuture";
+		public const string E_UnexpectedResponse = "E_UnexpectedResponse";
+		public const string UI_NlmBootedTitle = "UI_NlmBootedTitle";
+		public const string UI_NlmBootedNote = "UI_NlmBootedNote";
+		public const string UI_NlmCheckoutTitle = "UI_NlmCheckoutTitle";
+		public const string UI_NlmCheckoutNote = "UI_NlmCheckoutNote";
+		public const string UI_NlmCheckinTitle = "UI_NlmCheckinTitle";
+		public const string UI_NlmCheckinNote = "UI_NlmCheckinNote";
+		public const string UI_NlmConnectTitle = "UI_NlmConnectTitle";
+		public const string UI_NlmConnectNote = "UI_NlmConnectNote";
+		public const string UI_NlmLostConnectionTitle = "UI_NlmLostConnectionTitle";
+		public const string UI_NlmLostConnectionNote = "UI_NlmLostConnectionNote";
+		public const string UI_NlmLostConnectionNoteRemaining = "UI_NlmLostConnectionNoteRemaining";
+		public const string UI_NlmLostConnectionNoteExpired = "UI_NlmLostConnectionNoteExpired";
+		public const string M_SecondsLeft = "M_SecondsLeft";
+		public const string M_MinutesLeft = "M_MinutesLeft";
+		public const string E_CheckoutExpired = "E_CheckoutExpired";
+		public const string E_CorruptNetworkCertificate = "E_CorruptNetworkCertificate";
+		public const string E_CouldNotFindNetworkService = "E_CouldNotFindNetworkService";
+		public const string E_CommunicationError = "E_CommunicationError";
+		public const string E_MissingCertificate = "E_MissingCertificate";
+		public const string E_CouldNotAcquireLicense = "E_CouldNotAcquireLicense";
+		public const string E_InvalidPort = "E_InvalidPort";
+		public const string E_InvalidCertificate = "E_InvalidCertificate";
+		public const string M_CannotConnect = "M_CannotConnect";
+		public const string E_CertificateExpired = "E_CertificateExpired";
+		public const string UI_Connect = "UI_Connect";
+		public const string UI_Checkout = "UI_Checkout";
+		public const string UI_Checkin = "UI_Checkin";
+		public const string UI_ServerAddress = "UI_ServerAddress";
+		public const string UI_Port = "UI_Port";
+		public const string UI_Hostname = "UI_Hostname";
+		public const string UI_Search = "UI_Search";
+		public const string UI_RetryConnection = "UI_RetryConnection";
+		public const string UI_AdministratorMessage = "UI_AdministratorMessage";
+	}
+}

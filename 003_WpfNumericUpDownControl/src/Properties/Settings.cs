@@ -1,0 +1,9 @@
+namespace WpfNumericUpDownControl.Properties {
+    internal sealed partial class Settings {
+        /// <summary>
+        /// The settings class has only this parameterless constructor here.
+        /// </summary>
+        public Settings() {
+        }
+    }
+}
