@@ -77,6 +77,14 @@ namespace ZaltaVex.Licensing.Nlm.v4
 			internal readonly byte[] _data;
 			internal readonly System.Runtime.InteropServices.GCHandle _dataHandle;
 			internal readonly GCHandle _keyHandle;
+
+			public void Dispose()
+			{
+				if (_dataHandle.IsAllocated)
+					_dataHandle.Free();
+				if (_keyHandle.IsAllocated)
+					_keyHandle.Free();
+			}
 		}
 
 		internal const uint AT_KEYEXCHANGE = 1;
@@ -114,5 +122,27 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		/// _keyHandle and _providerHandle.
 		/// </summary>
 		internal IntPtr _sessionKeyHandle;
+
+		/// <summary>
+		/// Destroys the session key, then the key, then releases the provider.
+		/// </summary>
+		public void Dispose()
+		{
+			if (_sessionKeyHandle != IntPtr.Zero)
+			{
+				CryptDestroyKey(_sessionKeyHandle);
+				_sessionKeyHandle = IntPtr.Zero;
+			}
+			if (_keyHandle != IntPtr.Zero)
+			{
+				CryptDestroyKey(_keyHandle);
+				_keyHandle = IntPtr.Zero;
+			}
+			if (_providerHandle != IntPtr.Zero)
+			{
+				CryptReleaseContext(_providerHandle, 0);
+				_providerHandle = IntPtr.Zero;
+			}
+		}
 	}
 }

@@ -55,6 +55,25 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		/// should wait for that event rather than poll it.
 		/// </summary>
 		internal IList<Uri> _servers;
+
+		/// <summary>
+		/// Creates a discoverer that searches for <see cref="NlmEndpointType.Monitor" /> endpoints.
+		/// </summary>
+		public NetworkLicenseDiscoverer()
+		{
+			_stopEvent = new ManualResetEvent(false);
+			_finishedEvent = new ManualResetEvent(false);
+			_serverNames = new List<string>();
+			_servers = new List<Uri>();
+		}
+
+		/// <summary>
+		/// Asks a running discovery to stop.
+		/// </summary>
+		public void Dispose()
+		{
+			_stopEvent.Set();
+		}
 		
 		/// <summary>
 		/// Gets or sets the type of endpoint that is being searched for. The default is <see cref="NlmEndpointType.Monitor" />.

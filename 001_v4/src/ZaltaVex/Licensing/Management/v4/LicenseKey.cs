@@ -4,6 +4,8 @@ using ZaltaVex.Licensing.v4;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.ComponentModel;
+using System.Numerics;
+using System.Text;
 
 namespace ZaltaVex.Licensing.Management.v4
 {
@@ -103,61 +105,137 @@ namespace ZaltaVex.Licensing.Management.v4
             get;
         }
 
-        private partial class X509Key : ILicenseCodeSupport
+        public void Dispose()
+        {
+            if (RsaProvider != null)
+            {
+                RsaProvider.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The base-N codec that the ILicenseCodeSupport classes share: the data is read as one
+        /// unsigned big-endian number and written with CharacterSet's symbols as its digits, each
+        /// leading zero byte as one leading first symbol, so that ParseCode gives the bytes back.
+        /// </summary>
+        private abstract class BaseNCodeSupport : ILicenseCodeSupport
+        {
+            public abstract string CharacterSet { get; }
+
+            public byte[] MakeCode(byte[] data)
+            {
+                string symbols = CharacterSet;
+                int zeros = 0;
+                while (zeros < data.Length && data[zeros] == 0)
+                {
+                    zeros++;
+                }
+                // Little-endian with a last zero byte, so that BigInteger reads it as unsigned.
+                byte[] number = new byte[data.Length + 1];
+                for (int i = 0; i < data.Length; i++)
+                {
+                    number[i] = data[data.Length - 1 - i];
+                }
+                BigInteger value = new BigInteger(number);
+                StringBuilder code = new StringBuilder();
+                while (!value.IsZero)
+                {
+                    code.Insert(0, symbols[(int)(value % symbols.Length)]);
+                    value /= symbols.Length;
+                }
+                code.Insert(0, new string(symbols[0], zeros));
+                return Encoding.ASCII.GetBytes(code.ToString());
+            }
+
+            public byte[] ParseCode(byte[] code)
+            {
+                string symbols = CharacterSet;
+                string text = Encoding.ASCII.GetString(code);
+                int zeros = 0;
+                while (zeros < text.Length && text[zeros] == symbols[0])
+                {
+                    zeros++;
+                }
+                BigInteger value = BigInteger.Zero;
+                foreach (char symbol in text)
+                {
+                    int digit = symbols.IndexOf(symbol);
+                    if (digit < 0)
+                    {
+                        throw new FormatException("The code holds a symbol outside its character set.");
+                    }
+                    value = value * symbols.Length + digit;
+                }
+                byte[] number = value.ToByteArray();
+                int length = number.Length;
+                while (length > 0 && number[length - 1] == 0)
+                {
+                    length--;
+                }
+                byte[] data = new byte[zeros + length];
+                for (int i = 0; i < length; i++)
+                {
+                    data[data.Length - 1 - i] = number[i];
+                }
+                return data;
+            }
+        }
+
+        private partial class X509Key : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
             /// <summary>
             /// Defines the alphabet that MakeCode output is drawn from and that ParseCode accepts.
             /// </summary>
-            public string CharacterSet
+            public override string CharacterSet
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get;
+                get { return "0123456789ABCDEF"; }
             }
         }
 
-        private partial class ServerVariable : ILicenseCodeSupport
+        private partial class ServerVariable : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
-            public string CharacterSet
+            public override string CharacterSet
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get;
+                get { return "ABCDEFGHIJKLMNOPQRSTUVWXYZ234567"; }
             }
         }
 
-        private partial class LineType : ILicenseCodeSupport
+        private partial class LineType : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
-            public string CharacterSet
+            public override string CharacterSet
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get;
+                get { return "0123456789"; }
             }
         }
 
-        private partial class ExtensionFlag : ILicenseCodeSupport
+        private partial class ExtensionFlag : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
-            public string CharacterSet
+            public override string CharacterSet
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get;
+                get { return "23456789ABCDEFGHJKLMNPQRSTUVWXYZ"; }
             }
         }
 
-        private partial class CodeFormat : ILicenseCodeSupport
+        private partial class CodeFormat : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
-            public string CharacterSet
+            public override string CharacterSet
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get;
+                get { return "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/"; }
             }
         }
     }

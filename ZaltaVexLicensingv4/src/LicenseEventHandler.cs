@@ -1,0 +1,9 @@
+using System;
+
+namespace ZaltaVex.Licensing.v4
+{
+    /// <summary>
+    /// Handles an event about a license.
+    /// </summary>
+    public delegate void LicenseEventHandler(object sender, EventArgs e);
+}

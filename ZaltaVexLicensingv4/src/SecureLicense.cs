@@ -1,0 +1,9 @@
+namespace ZaltaVex.Licensing.v4
+{
+    /// <summary>
+    /// One license of a license file.
+    /// </summary>
+    public class SecureLicense
+    {
+    }
+}
