@@ -36,9 +36,9 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		public int DefaultPort
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return _defaultPort; }
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			set;
+			set { _defaultPort = value; }
 		}
 		
 		/// <summary>
@@ -47,7 +47,7 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		public override string Description
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return SR.Resources.GetString(SRC.M_NlmRegistrationLimitDescription); }
 		}
 		
 		/// <summary>
@@ -75,9 +75,9 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		public bool ShouldAutoRegister
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return _shouldAutoRegister; }
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			set;
+			set { _shouldAutoRegister = value; }
 		}
 		
 		/// <summary>
@@ -86,7 +86,7 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		public override string QualifiedTypeName
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return "ZaltaVex.Licensing.Nlm.v4.NetworkLicenseRegistrationLimit, ZaltaVex.Licensing.Nlm.v4"; }
 		}
 		
 		/// <summary>
@@ -95,7 +95,7 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		public override string Name
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return "Network License Registration"; }
 		}
 		
 		/// <summary>
@@ -107,7 +107,7 @@ namespace ZaltaVex.Licensing.Nlm.v4
 			// Hidden from the property grid because it is derived from DefaultPort, not set
 			// directly.
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return DefaultPort == 0 ? NetworkLicenseDiscoverer.DefaultDiscoveryPort : DefaultPort; }
 		}
 	}
 }

@@ -10,12 +10,12 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		/// <summary>
 		/// Shared by every caller through Resources; the keys to look up are the constants in SRC.
 		/// </summary>
-		internal static readonly StaticResources _resources;
+		internal static readonly StaticResources _resources = new StaticResources("ZaltaVex.Licensing.Nlm.v4.SRC", typeof(SR).Assembly);
 		
 		public static StaticResources Resources
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return _resources; }
 		}
 	}
 }
