@@ -5,5 +5,6 @@ namespace ZaltaVex.Licensing.v4
     /// </summary>
     public class SecureLicense
     {
+        public string SerialNumber { get; set; }
     }
 }

@@ -1,4 +1,6 @@
+using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Configuration;
 using ZaltaVex.Licensing.v4;
 using System.Runtime.CompilerServices;
 using Microsoft.Win32;
@@ -28,26 +30,63 @@ namespace ZaltaVex.Licensing.Management.v4
         private static LicenseStrings Strings
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get
+            {
+                if (CachedResources == null)
+                {
+                    NameValueCollection section = ConfigurationManager.GetSection(ManagementSectionName) as NameValueCollection;
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey(ManagementRegistryPath))
+                    {
+                        CachedResources = new LicenseStrings();
+                        CachedResources.FirstString = ReadSetting(section, key, "KeyFolder");
+                        CachedResources.SecondString = ReadSetting(section, key, "Sponsor");
+                        CachedResources.ThirdString = ReadSetting(section, key, "DeveloperMode");
+                    }
+                }
+                return CachedResources;
+            }
         }
+
+        /// <summary>
+        /// Reads a setting from the configuration section, or from the registry key when the
+        /// section does not give it.
+        /// </summary>
+        private static string ReadSetting(NameValueCollection section, RegistryKey key, string name)
+        {
+            string value = section == null ? null : section[name];
+            if (value == null && key != null)
+            {
+                object stored = key.GetValue(name);
+                value = stored == null ? null : stored.ToString();
+            }
+            return value;
+        }
+
         public static string KeyFolder
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get
+            {
+                if (CachedKeyFolder == null)
+                {
+                    CachedKeyFolder = Strings.FirstString;
+                }
+                return CachedKeyFolder;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { CachedKeyFolder = value; }
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public static string Sponsor
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return Strings.SecondString; }
         }
         public static string DeveloperMode
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return Strings.ThirdString; }
         }
     }
 }

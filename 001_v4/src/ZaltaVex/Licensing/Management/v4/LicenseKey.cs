@@ -21,7 +21,7 @@ namespace ZaltaVex.Licensing.Management.v4
         /// The key format version this library writes, which can differ from the Version of a
         /// loaded key.
         /// </summary>
-        public static readonly Version CurrentVersion;
+        public static readonly Version CurrentVersion = new Version(4, 0);
 
         /// <summary>
         /// Static key material, shared by every LicenseKey instance in the AppDomain.
@@ -73,14 +73,14 @@ namespace ZaltaVex.Licensing.Management.v4
         public Version Version
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return FormatVersion; }
         }
         public Guid KeyId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return KeyIdentifier; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { KeyIdentifier = value; }
         }
 
         /// <summary>
@@ -95,14 +95,14 @@ namespace ZaltaVex.Licensing.Management.v4
         public string[] ZaltaVexSerialNumbers
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return SerialNumbers; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { SerialNumbers = value; }
         }
         public string Name
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return ProductName; }
         }
 
         public void Dispose()

@@ -36,32 +36,43 @@ namespace ZaltaVex.Licensing.Management.v4
         /// A handler can set Exception to report a failure to the client instead of throwing.
         /// </summary>
         internal Exception RequestFailure;
+
+        public ServerRequestContext()
+        {
+            StateTable = new Hashtable();
+            RequestTime = DateTime.Now;
+        }
+
         public Hashtable State
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return StateTable; }
         }
         public String Command
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return CommandLine; }
         }
         public SecureLicense License
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return CurrentLicense; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set
+            {
+                CurrentLicense = value;
+                ModifiedFlag = true;
+            }
         }
         public bool IsModified
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return ModifiedFlag; }
         }
         public String SerialNumber
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return CurrentLicense == null ? null : CurrentLicense.SerialNumber; }
         }
         /// <summary>
         /// A handler assigns the license file to return to the client; it stays null when there is
@@ -70,16 +81,20 @@ namespace ZaltaVex.Licensing.Management.v4
         public LicenseFile NewLicenseFile
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return CurrentLicenseFile; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set
+            {
+                CurrentLicenseFile = value;
+                ModifiedFlag = true;
+            }
         }
         public Limit ReferenceLimit
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return ActiveLimit; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { ActiveLimit = value; }
         }
         /// <summary>
         /// Settable so a handler can substitute the profile hash that later handlers compare
@@ -108,12 +123,12 @@ namespace ZaltaVex.Licensing.Management.v4
         public LicenseValuesDictionary Properties
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return PropertyValues; }
         }
         public LicenseKey LicenseKey
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return Key; }
         }
         /// <summary>
         /// IsClientServiceRequest and IsClientWebRequest distinguish the two client transports;
@@ -147,7 +162,7 @@ namespace ZaltaVex.Licensing.Management.v4
         public Version LicensedAssemblyVersion
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return ModuleVersion; }
         }
         public string LicensedAssemblyFileVersion
         {
@@ -165,14 +180,14 @@ namespace ZaltaVex.Licensing.Management.v4
         public DateTime CurrentDateAndTime
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return RequestTime; }
         }
         public Exception Exception
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get { return RequestFailure; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set { RequestFailure = value; }
         }
     }
 }
