@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace ZaltaVex.Licensing.v4
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace ZaltaVex.Licensing.v4
     /// </summary>
     public class LicenseFile
     {
+        public List<SecureLicense> Licenses { get; } = new List<SecureLicense>();
     }
 }

@@ -6,5 +6,10 @@ namespace ZaltaVex.Licensing.v4
     public class SecureLicense
     {
         public string SerialNumber { get; set; }
+
+        /// <summary>
+        /// The license key's signature over the license; null for an unsigned license.
+        /// </summary>
+        public byte[] Signature { get; set; }
     }
 }
