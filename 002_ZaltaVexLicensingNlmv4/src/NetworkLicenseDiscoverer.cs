@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
@@ -35,6 +36,19 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		/// NetworkLicenseRegistrationLimit.DefaultPort is 0.
 		/// </summary>
 		internal const int DefaultDiscoveryPort = 25;
+		internal const int MAX_PREFERRED_LENGTH = -1;
+		internal const int SV_TYPE_ALL = unchecked((int)0xFFFFFFFF);
+
+		/// <summary>
+		/// Layout follows the Win32 SERVER_INFO_100 structure that NetServerEnum returns at level 100.
+		/// </summary>
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+		private struct ServerInfo100
+		{
+			internal int PlatformId;
+			internal string Name;
+		}
+
 		/// <summary>
 		/// Signalled to ask the discovery thread to stop early. It is a ManualResetEvent, so it
 		/// stays set until reset.
@@ -68,11 +82,15 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		}
 
 		/// <summary>
-		/// Asks a running discovery to stop.
+		/// Asks a running discovery to stop and waits for it.
 		/// </summary>
 		public void Dispose()
 		{
 			_stopEvent.Set();
+			if (_discoveryThread != null)
+			{
+				_discoveryThread.Join();
+			}
 		}
 		
 		/// <summary>
@@ -81,9 +99,9 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		public NlmEndpointType EndpointType
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return _endpointType; }
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			set;
+			set { _endpointType = value; }
 		}
 		
 		/// <summary>
@@ -92,7 +110,7 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		public bool IsDiscovering
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return _discoveryThread != null && _discoveryThread.IsAlive; }
 		}
 		
 		/// <summary>
@@ -101,9 +119,9 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		public int Port
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return _port; }
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			private set;
+			private set { _port = value; }
 		}
 		
 		/// <summary>
@@ -115,19 +133,95 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		public IList<Uri> Servers
 		{
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			get;
+			get { return _servers; }
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			private set;
+			private set { _servers = value; }
 		}
 		
 		/// <summary>
 		/// Triggered when the discoverer finishes locating resources.
 		/// </summary>
-		public event EventHandler Finished;
+		public event EventHandler Finished
+		{
+			add { _finishedHandlers += value; }
+			remove { _finishedHandlers -= value; }
+		}
 		
 		/// <summary>
 		/// Triggered when the discoverer locates an endpoint somewhere on the network.
 		/// </summary>
-		public event EventHandler<FoundServerEventArgs> FoundServer;
+		public event EventHandler<FoundServerEventArgs> FoundServer
+		{
+			add { _foundServerHandlers += value; }
+			remove { _foundServerHandlers -= value; }
+		}
+
+		/// <summary>
+		/// Starts to ask the servers on the network for their endpoints of <see cref="EndpointType" />.
+		/// </summary>
+		/// <param name="port">The discovery port of the servers, or 0 for <see cref="DefaultDiscoveryPort" />.</param>
+		public void Start(int port)
+		{
+			Port = port == 0 ? DefaultDiscoveryPort : port;
+			Servers = new List<Uri>();
+			_serverNames.Clear();
+			_finishedEvent.Reset();
+			_discoveryThread = new Thread(Discover);
+			_discoveryThread.IsBackground = true;
+			_discoveryThread.Start();
+		}
+
+		private void Discover()
+		{
+			IntPtr buffer = IntPtr.Zero;
+			int entriesRead, totalEntries;
+			if (NetServerEnum(null, 100, ref buffer, MAX_PREFERRED_LENGTH, out entriesRead, out totalEntries, SV_TYPE_ALL, null, IntPtr.Zero) == 0)
+			{
+				for (int i = 0; i < entriesRead; i++)
+				{
+					IntPtr entry = buffer + i * Marshal.SizeOf(typeof(ServerInfo100));
+					_serverNames.Add(((ServerInfo100)Marshal.PtrToStructure(entry, typeof(ServerInfo100))).Name);
+				}
+			}
+			if (buffer != IntPtr.Zero)
+			{
+				NetApiBufferFree(buffer);
+			}
+
+			List<Uri> found = new List<Uri>();
+			foreach (string serverName in _serverNames)
+			{
+				if (_stopEvent.WaitOne(0))
+				{
+					break;
+				}
+				ChannelFactory<INetworkLicenseDiscovery> factory = new ChannelFactory<INetworkLicenseDiscovery>(
+					new NetTcpBinding(SecurityMode.None), string.Format("net.tcp://{0}:{1}/Discovery", serverName, _port));
+				try
+				{
+					foreach (Uri address in factory.CreateChannel().GetEndpointAddresses(_endpointType))
+					{
+						found.Add(address);
+						if (_foundServerHandlers != null)
+						{
+							_foundServerHandlers(this, new FoundServerEventArgs(address));
+						}
+					}
+					factory.Close();
+				}
+				catch (Exception ex) when (ex is CommunicationException || ex is TimeoutException || ex is SocketException)
+				{
+					// The server does not answer: skip it.
+					factory.Abort();
+				}
+			}
+
+			Servers = found;
+			_finishedEvent.Set();
+			if (_finishedHandlers != null)
+			{
+				_finishedHandlers(this, EventArgs.Empty);
+			}
+		}
 	}
 }
