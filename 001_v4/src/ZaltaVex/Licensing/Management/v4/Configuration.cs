@@ -37,10 +37,11 @@ namespace ZaltaVex.Licensing.Management.v4
                     NameValueCollection section = ConfigurationManager.GetSection(ManagementSectionName) as NameValueCollection;
                     using (RegistryKey key = Registry.CurrentUser.OpenSubKey(ManagementRegistryPath))
                     {
-                        CachedResources = new LicenseStrings();
-                        CachedResources.FirstString = ReadSetting(section, key, "KeyFolder");
-                        CachedResources.SecondString = ReadSetting(section, key, "Sponsor");
-                        CachedResources.ThirdString = ReadSetting(section, key, "DeveloperMode");
+                        LicenseStrings strings = new LicenseStrings();
+                        strings.FirstString = ReadSetting(section, key, "KeyFolder");
+                        strings.SecondString = ReadSetting(section, key, "Sponsor");
+                        strings.ThirdString = ReadSetting(section, key, "DeveloperMode");
+                        CachedResources = strings;
                     }
                 }
                 return CachedResources;
