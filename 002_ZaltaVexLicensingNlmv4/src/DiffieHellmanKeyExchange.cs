@@ -81,9 +81,13 @@ namespace ZaltaVex.Licensing.Nlm.v4
 			public void Dispose()
 			{
 				if (_dataHandle.IsAllocated)
+				{
 					_dataHandle.Free();
+				}
 				if (_keyHandle.IsAllocated)
+				{
 					_keyHandle.Free();
+				}
 			}
 		}
 
