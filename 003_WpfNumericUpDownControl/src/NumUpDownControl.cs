@@ -442,30 +442,15 @@ namespace WpfNumericUpDownControl {
         }
 
         /// <summary>
-        /// Takes care of text change of textbox and sets value, which in turn updates
-        /// the textbox.
+        /// Takes care of text change of textbox: text that differs from the shown value is the
+        /// user's edit, which ParseEditText commits on focus loss, a step click or a read of Value.
         /// </summary>
         private void TxtNumTextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e) {
-        decimal tempNewValue = new decimal();
-
-        // Text that does not parse is left alone, so partial input such as "-" or "1." survives;
-        // this parse ignores the Hexadecimal setting.
-        if (!decimal.TryParse(txtNum.Text, out tempNewValue)) {
-            return;
+        // Partial input such as "-", "1." or a first digit below Minimum survives as typed, and the
+        // text that UpdateEditText writes is never parsed back.
+        if (txtNum.Text != this.GetNumberText(this._currentValue)) {
+            this._userEdit = true;
         }
-
-        if (tempNewValue < Minimum) {
-            tempNewValue = Minimum;
-        }
-        if (tempNewValue > Maximum) {
-            tempNewValue = Maximum;
-        }
-
-        Value = tempNewValue;
-
-        // Replacing the text raises TextChanged again, which parses the now canonical text and
-        // stops once Value no longer changes.
-        txtNum.Text = _currentValue.ToString();
         }
 
         #region Property Define Bodies
