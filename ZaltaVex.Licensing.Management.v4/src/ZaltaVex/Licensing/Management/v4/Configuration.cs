@@ -21,7 +21,7 @@ namespace ZaltaVex.Licensing.Management.v4
         /// though this library is v4.
         /// </summary>
         internal const string ManagementRegistryPath = "Software\\ELRORA\\ZaltaVex\\v3.0\\Management";
-        internal static LicenseStrings CachedResources;
+        internal static LicenseStrings CachedStrings;
         /// <summary>
         /// Cached after the first lookup; assigning KeyFolder replaces the cached value.
         /// </summary>
@@ -32,19 +32,19 @@ namespace ZaltaVex.Licensing.Management.v4
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                if (CachedResources == null)
+                if (CachedStrings == null)
                 {
                     NameValueCollection section = ConfigurationManager.GetSection(ManagementSectionName) as NameValueCollection;
                     using (RegistryKey key = Registry.CurrentUser.OpenSubKey(ManagementRegistryPath))
                     {
                         LicenseStrings strings = new LicenseStrings();
-                        strings.FirstString = ReadSetting(section, key, "KeyFolder");
-                        strings.SecondString = ReadSetting(section, key, "Sponsor");
-                        strings.ThirdString = ReadSetting(section, key, "DeveloperMode");
-                        CachedResources = strings;
+                        strings.KeyFolder = ReadSetting(section, key, "KeyFolder");
+                        strings.Sponsor = ReadSetting(section, key, "Sponsor");
+                        strings.DeveloperMode = ReadSetting(section, key, "DeveloperMode");
+                        CachedStrings = strings;
                     }
                 }
-                return CachedResources;
+                return CachedStrings;
             }
         }
 
@@ -70,7 +70,7 @@ namespace ZaltaVex.Licensing.Management.v4
             {
                 if (CachedKeyFolder == null)
                 {
-                    CachedKeyFolder = Strings.FirstString;
+                    CachedKeyFolder = Strings.KeyFolder;
                 }
                 return CachedKeyFolder;
             }
@@ -82,12 +82,12 @@ namespace ZaltaVex.Licensing.Management.v4
         public static string Sponsor
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return Strings.SecondString; }
+            get { return Strings.Sponsor; }
         }
         public static string DeveloperMode
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return Strings.ThirdString; }
+            get { return Strings.DeveloperMode; }
         }
     }
 }

@@ -30,12 +30,12 @@ namespace ZaltaVex.Licensing.Management.v4
     }
 
     /// <summary>
-    /// Holds three cached strings that Configuration.Strings loads once.
+    /// Holds the three management settings that Configuration.Strings loads once.
     /// </summary>
     internal class LicenseStrings
     {
-        internal string FirstString;
-        internal string SecondString;
-        internal string ThirdString;
+        internal string KeyFolder;
+        internal string Sponsor;
+        internal string DeveloperMode;
     }
 }
