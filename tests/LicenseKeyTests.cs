@@ -16,11 +16,11 @@ namespace Security.Tests
         }
 
         [Theory]
-        [InlineData("X509Key", 16)]
-        [InlineData("ServerVariable", 32)]
-        [InlineData("LineType", 10)]
-        [InlineData("ExtensionFlag", 32)]
-        [InlineData("CodeFormat", 64)]
+        [InlineData("Base16CodeSupport", 16)]
+        [InlineData("Base32CodeSupport", 32)]
+        [InlineData("Base10CodeSupport", 10)]
+        [InlineData("UnambiguousBase32CodeSupport", 32)]
+        [InlineData("Base64CodeSupport", 64)]
         public void CodeRoundTripsWithLeadingZerosInItsCharacterSet(string name, int symbols)
         {
             ILicenseCodeSupport codec = Codec(name);
@@ -37,7 +37,7 @@ namespace Security.Tests
         [Fact]
         public void ParseCodeRejectsASymbolOutsideTheCharacterSet()
         {
-            Assert.Throws<FormatException>(() => Codec("ExtensionFlag").ParseCode(Encoding.ASCII.GetBytes("AB0")));
+            Assert.Throws<FormatException>(() => Codec("UnambiguousBase32CodeSupport").ParseCode(Encoding.ASCII.GetBytes("AB0")));
         }
     }
 }

@@ -181,7 +181,7 @@ namespace ZaltaVex.Licensing.Management.v4
             }
         }
 
-        private partial class X509Key : BaseNCodeSupport
+        private partial class Base16CodeSupport : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
@@ -195,7 +195,7 @@ namespace ZaltaVex.Licensing.Management.v4
             }
         }
 
-        private partial class ServerVariable : BaseNCodeSupport
+        private partial class Base32CodeSupport : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
@@ -206,7 +206,7 @@ namespace ZaltaVex.Licensing.Management.v4
             }
         }
 
-        private partial class LineType : BaseNCodeSupport
+        private partial class Base10CodeSupport : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
@@ -217,7 +217,7 @@ namespace ZaltaVex.Licensing.Management.v4
             }
         }
 
-        private partial class ExtensionFlag : BaseNCodeSupport
+        private partial class UnambiguousBase32CodeSupport : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
@@ -228,7 +228,7 @@ namespace ZaltaVex.Licensing.Management.v4
             }
         }
 
-        private partial class CodeFormat : BaseNCodeSupport
+        private partial class Base64CodeSupport : BaseNCodeSupport
         {
             internal LicenseKey Owner;
 
