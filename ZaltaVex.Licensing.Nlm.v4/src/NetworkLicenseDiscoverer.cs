@@ -29,7 +29,7 @@ namespace ZaltaVex.Licensing.Nlm.v4
 		/// </summary>
 		[DllImport("netapi32", EntryPoint="NetApiBufferFree", CharSet = CharSet.Unicode)]
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
-		private extern static int NetApiBufferFree(IntPtr p0);
+		private extern static int NetApiBufferFree(IntPtr buffer);
 
 		/// <summary>
 		/// Used when neither the user nor the registration limit supplies a port, that is when

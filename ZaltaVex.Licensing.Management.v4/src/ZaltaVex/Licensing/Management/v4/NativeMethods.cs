@@ -32,19 +32,19 @@ namespace ZaltaVex.Licensing.Management.v4
         [DllImport("kernel32", SetLastError = true, EntryPoint = "LoadLibraryExW", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static extern IntPtr LoadLibraryExW(
-            [MarshalAs(UnmanagedType.LPWStr)] string p0,
-            IntPtr p1,
-            uint p2);
+            [MarshalAs(UnmanagedType.LPWStr)] string lpLibFileName,
+            IntPtr hFile,
+            uint dwFlags);
         [DllImport("kernel32", SetLastError = true, EntryPoint = "FreeLibrary", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static extern int FreeLibrary(IntPtr p0);
+        public static extern int FreeLibrary(IntPtr hLibModule);
         /// <summary>
         /// The return value is an ordinary metric value rather than an error indicator, which is
         /// why SetLastError is false.
         /// </summary>
         [DllImport("user32", EntryPoint = "GetSystemMetrics", ExactSpelling = true, SetLastError = false, CharSet = CharSet.Auto)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static extern int GetSystemMetrics(int p0);
+        public static extern int GetSystemMetrics(int nIndex);
         /// <summary>
         /// The handle is declared as int, which truncates a 64-bit HANDLE on x64; pass it only to
         /// CloseHandle and DeviceIoControl as declared here.
@@ -52,99 +52,100 @@ namespace ZaltaVex.Licensing.Management.v4
         [DllImport("Kernel32.dll", SetLastError = true, EntryPoint = "CreateFile", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static extern int CreateFile(
-            string p0,
-            int p1,
-            int p2,
-            IntPtr p3,
-            int p4,
-            int p5,
-            IntPtr p6);
+            string lpFileName,
+            int dwDesiredAccess,
+            int dwShareMode,
+            IntPtr lpSecurityAttributes,
+            int dwCreationDisposition,
+            int dwFlagsAndAttributes,
+            IntPtr hTemplateFile);
         [DllImport("Kernel32.dll", EntryPoint = "CloseHandle", SetLastError = false, CharSet = CharSet.Auto)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static extern bool CloseHandle(int p0);
+        public static extern bool CloseHandle(int hObject);
         /// <summary>
-        /// p6 receives the byte count written to p4; p4 must point to at least p5 bytes.
+        /// lpBytesReturned receives the byte count written to lpOutBuffer; lpOutBuffer must point to at
+        /// least nOutBufferSize bytes.
         /// </summary>
         [DllImport("Kernel32.dll", SetLastError = true, EntryPoint = "DeviceIoControl", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static extern bool DeviceIoControl(int p0,
-            int p1,
-            IntPtr p2,
-            int p3,
-            [Out] IntPtr p4,
-            int p5,
-            ref int p6,
-            IntPtr p7);
+        public static extern bool DeviceIoControl(int hDevice,
+            int dwIoControlCode,
+            IntPtr lpInBuffer,
+            int nInBufferSize,
+            [Out] IntPtr lpOutBuffer,
+            int nOutBufferSize,
+            ref int lpBytesReturned,
+            IntPtr lpOverlapped);
         /// <summary>
-        /// The return value is the number of characters stored in p1, and zero means failure; p2
-        /// must not exceed p1's capacity.
+        /// The return value is the number of characters stored in lpTargetPath, and zero means failure;
+        /// ucchMax must not exceed lpTargetPath's capacity.
         /// </summary>
         [DllImport("Kernel32.dll", SetLastError = true, EntryPoint = "QueryDosDevice", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static extern int QueryDosDevice(
-            string p0,
-            StringBuilder p1,
-            int p2);
+            string lpDeviceName,
+            StringBuilder lpTargetPath,
+            int ucchMax);
         /// <summary>
-        /// Call once with a null p0 to get the required size in p1, then again with a buffer of
-        /// that size.
+        /// Call once with a null pAdapterInfo to get the required size in pOutBufLen, then again with a
+        /// buffer of that size.
         /// </summary>
         [DllImport("iphlpapi", SetLastError = false, EntryPoint = "GetAdaptersInfo", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static extern int GetAdaptersInfo(
-            IntPtr p0,
-            ref uint p1);
+            IntPtr pAdapterInfo,
+            ref uint pOutBufLen);
         /// <summary>
         /// Legacy call whose counters cap at 4 GB; GlobalMemoryStatusEx reports larger values.
         /// </summary>
         [DllImport("kernel32", SetLastError = false, EntryPoint = "GlobalMemoryStatus", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static extern void GlobalMemoryStatus(IntPtr p0);
+        public static extern void GlobalMemoryStatus(IntPtr lpBuffer);
         /// <summary>
         /// The buffer's first DWORD must be set to the structure size before the call, otherwise
         /// the call fails.
         /// </summary>
         [DllImport("kernel32", SetLastError = true, EntryPoint = "GlobalMemoryStatusEx", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static extern int GlobalMemoryStatusEx(IntPtr p0);
+        public static extern int GlobalMemoryStatusEx(IntPtr lpBuffer);
         /// <summary>
-        /// The ACL returned in p3 must be freed with LocalFree.
+        /// The ACL returned in NewAcl must be freed with LocalFree.
         /// </summary>
         [DllImport("advapi32", SetLastError = true, EntryPoint = "SetEntriesInAcl", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static extern int SetEntriesInAcl(
-            int p0,
-            [In][Out] ref NativeMethods.ExplicitAccess p1,
-            IntPtr p2,
-            out IntPtr p3);
+            int cCountOfExplicitEntries,
+            [In][Out] ref NativeMethods.ExplicitAccess pListOfExplicitEntries,
+            IntPtr OldAcl,
+            out IntPtr NewAcl);
         /// <summary>
-        /// p1 is the object type and p2 is a flag set naming which of p3 to p6 are applied.
+        /// SecurityInfo is a flag set naming which of psidOwner to pSacl are applied.
         /// </summary>
         [DllImport("advapi32", SetLastError = true, EntryPoint = "SetNamedSecurityInfo", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static extern int SetNamedSecurityInfo(
-            string p0,
-            int p1,
-            int p2,
-            IntPtr p3,
-            IntPtr p4,
-            IntPtr p5,
-            IntPtr p6);
+            string pObjectName,
+            int ObjectType,
+            int SecurityInfo,
+            IntPtr psidOwner,
+            IntPtr psidGroup,
+            IntPtr pDacl,
+            IntPtr pSacl);
         /// <summary>
-        /// The descriptor returned in p7 owns the p3 to p6 pointers and must be freed with
-        /// LocalFree.
+        /// The descriptor returned in ppSecurityDescriptor owns the ppsidOwner to ppSacl pointers and
+        /// must be freed with LocalFree.
         /// </summary>
         [DllImport("advapi32", SetLastError = true, EntryPoint = "GetNamedSecurityInfo", CharSet = CharSet.None)]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static extern int GetNamedSecurityInfo(
-            string p0,
-            int p1,
-            int p2,
-            [Out] IntPtr p3,
-            [Out] IntPtr p4,
-            out IntPtr p5,
-            [Out] IntPtr p6,
-            out IntPtr p7);
+            string pObjectName,
+            int ObjectType,
+            int SecurityInfo,
+            [Out] IntPtr ppsidOwner,
+            [Out] IntPtr ppsidGroup,
+            out IntPtr ppDacl,
+            [Out] IntPtr ppSacl,
+            out IntPtr ppSecurityDescriptor);
         /// <summary>
         /// Layout follows the Win32 EXPLICIT_ACCESS structure with Trustee embedded inline, so the
         /// field order must stay fixed.
