@@ -66,9 +66,9 @@ namespace WpfNumericUpDownControl {
         /// </summary>
         private bool _initializing;
 
-        private decimal _increment = new Decimal(1);
+        private decimal _increment = DefaultIncrement;
 
-        private decimal _maximum = new Decimal(100);
+        private decimal _maximum = DefaultMaximum;
 
         private decimal _minimum;
 
@@ -484,10 +484,9 @@ namespace WpfNumericUpDownControl {
 
         NumUpDownControl numUpDownCtrl = sender as NumUpDownControl;
 
-        decimal newValue = (decimal)e.NewValue;
         // _currentValue mirrors the coerced value; the step buttons and the formatter read it
         // instead of the property.
-        numUpDownCtrl._currentValue = newValue;
+        numUpDownCtrl._currentValue = (decimal)e.NewValue;
         // ValueChanged fires before the text is refreshed, so handlers may still see the old text.
         numUpDownCtrl.OnValueChanged(EventArgs.Empty);
 

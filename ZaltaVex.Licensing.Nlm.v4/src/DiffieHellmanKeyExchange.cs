@@ -75,7 +75,7 @@ namespace ZaltaVex.Licensing.Nlm.v4
 			/// pinned.
 			/// </summary>
 			internal readonly byte[] _data;
-			internal readonly System.Runtime.InteropServices.GCHandle _dataHandle;
+			internal readonly GCHandle _dataHandle;
 			internal readonly GCHandle _keyHandle;
 
 			public void Dispose()
