@@ -44,7 +44,7 @@ namespace WpfNumericUpDownControl {
 
 
         /// <summary>
-        /// Set before UpdateEditText writes txtNum.Text; no shown code reads or clears it.
+        /// Set before UpdateEditText writes txtNum.Text; nothing reads or clears it.
         /// </summary>
         private bool _changingText;
 

@@ -41,7 +41,7 @@ namespace ZaltaVex.Licensing.Management.v4
         /// </summary>
         internal static LicenseEventHandler LicenseChanged;
         /// <summary>
-        /// Shared by all instances and threads; nothing shown here synchronizes access to it.
+        /// Shared by all instances and threads; nothing synchronizes access to it.
         /// </summary>
         internal static SecureLicense CachedLicense;
         internal static readonly byte[] Signature;
